@@ -1,0 +1,7 @@
+namespace MovieRenamer.Core.Models
+{
+    public class CleanupRules
+    {
+        public List<string> Rules { get; set; } = new();
+    }
+}
