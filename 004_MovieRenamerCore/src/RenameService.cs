@@ -604,7 +604,7 @@ namespace MovieRenamer.Core.Services
                 {
                     LogThis.Debug($"Destination already exists: '{newFilePath}'.");
 
-                    if (FileSystemService.IsLocked(newFilePath, retryCount: 10))
+                    if (FileSystemService.IsLocked(newFilePath, timeoutSeconds: 10))
                     {
                         LogThis.Warn($"Destination file is locked: '{newFilePath}'.");
 
