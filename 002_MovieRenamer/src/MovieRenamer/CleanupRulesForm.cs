@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace MovieRenamer
 {
-    public class CleanupRulesForm : System.Windows.Forms.Form
+    public partial class CleanupRulesForm : System.Windows.Forms.Form
     {
         private static readonly ILog LogThis = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod()!.DeclaringType!);
 
@@ -26,7 +26,7 @@ namespace MovieRenamer
             ChildFormSizing.SizeChildForm(this, ChildFormSizing.ChildFormType.CleanupRules);
             LogThis.Debug($"FORM AFTER SIZING: {GetType().Name}, " +
                   $"ClientSize={ClientSize.Width}x{ClientSize.Height}, " +
-                  $"DPI={DeviceDpi}, Scale={DeviceDpi / 96.0:F2}");
+                  $"DPI={CreateGraphics().DpiX}, Scale={CreateGraphics().DpiX / 96.0:F2}");
         }
 
         private void CleanupRulesForm_Load(object sender, EventArgs e)
@@ -46,7 +46,7 @@ namespace MovieRenamer
             Load_Settings();
             LogThis.Debug($"FORM: {GetType().Name}, " +
                   $"ClientSize={ClientSize.Width}x{ClientSize.Height}, " +
-                  $"DPI={DeviceDpi}, Scale={DeviceDpi / 96.0:F2}");
+                  $"DPI={CreateGraphics().DpiX}, Scale={CreateGraphics().DpiX / 96.0:F2}");
             Display_Msg("Ready");
         }
 

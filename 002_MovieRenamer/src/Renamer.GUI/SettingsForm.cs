@@ -49,7 +49,7 @@ namespace MovieRenamer
 
                           $"ClientSize={ClientSize.Width}x{ClientSize.Height}, " +
 
-                          $"DPI={DeviceDpi}, Scale={DeviceDpi / 96.0:F2}");
+                          $"DPI={CreateGraphics().DpiX}, Scale={CreateGraphics().DpiX / 96.0:F2}");
         }
 
         private void SettingsForm_Load(object sender, EventArgs e)
@@ -88,7 +88,7 @@ namespace MovieRenamer
                          
                           $"ClientSize={ClientSize.Width}x{ClientSize.Height}, " +
                          
-                          $"DPI={DeviceDpi}, Scale={DeviceDpi / 96.0:F2}");
+                          $"DPI={CreateGraphics().DpiX}, Scale={CreateGraphics().DpiX / 96.0:F2}");
             Display_Msg("Ready");
 
         }
@@ -119,11 +119,10 @@ namespace MovieRenamer
         {
             Display_Msg("");
             var FBD = new FolderBrowserDialog();
-            FBD.UseDescriptionForTitle = true;
             FBD.Description = "Select the Source folder";
             if (tbSourceFolder.Text != "")
             {
-                FBD.InitialDirectory = Path.GetDirectoryName(tbSourceFolder.Text);
+                FBD.SelectedPath = Path.GetDirectoryName(tbSourceFolder.Text);
             }
 
             if (FBD.ShowDialog(this) == DialogResult.OK)
@@ -139,11 +138,10 @@ namespace MovieRenamer
         {
             Display_Msg("");
             var FBD = new FolderBrowserDialog();
-            FBD.UseDescriptionForTitle = true;
             FBD.Description = "Select the Default Movie folder";
             if (tbDefaultMovieFolder.Text != "")
             {
-                FBD.InitialDirectory = Path.GetDirectoryName(tbDefaultMovieFolder.Text);
+                FBD.SelectedPath = Path.GetDirectoryName(tbDefaultMovieFolder.Text);
             }
 
             if (FBD.ShowDialog(this) == DialogResult.OK)
@@ -159,11 +157,10 @@ namespace MovieRenamer
         {
             Display_Msg("");
             var FBD = new FolderBrowserDialog();
-            FBD.UseDescriptionForTitle = true;
             FBD.Description = "Select the Default TV folder";
             if (tbDefaultTVFolder.Text != "")
             {
-                FBD.InitialDirectory = Path.GetDirectoryName(tbDefaultTVFolder.Text);
+                FBD.SelectedPath = Path.GetDirectoryName(tbDefaultTVFolder.Text);
             }
 
             if (FBD.ShowDialog(this) == DialogResult.OK)

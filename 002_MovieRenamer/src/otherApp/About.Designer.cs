@@ -83,7 +83,7 @@ namespace MovieRenamer
             // 
             // lblLicenseKey
             // 
-            lblLicenseKey.AutoSize = true;
+            lblLicenseKey.AutoSize = false;
             lblLicenseKey.BackColor = Color.White;
             lblLicenseKey.BorderStyle = BorderStyle.FixedSingle;
             lblLicenseKey.Dock = DockStyle.Fill;
@@ -97,7 +97,7 @@ namespace MovieRenamer
             // 
             // lblUserName
             // 
-            lblUserName.AutoSize = true;
+            lblUserName.AutoSize = false;
             lblUserName.BackColor = Color.White;
             lblUserName.BorderStyle = BorderStyle.FixedSingle;
             lblUserName.Dock = DockStyle.Fill;
@@ -111,7 +111,7 @@ namespace MovieRenamer
             // 
             // lblEmail
             // 
-            lblEmail.AutoSize = true;
+            lblEmail.AutoSize = false;
             lblEmail.BackColor = Color.White;
             lblEmail.BorderStyle = BorderStyle.FixedSingle;
             lblEmail.Dock = DockStyle.Fill;

@@ -35,7 +35,7 @@ namespace MovieRenamer
             // Log the final sizing results (optional but useful for troubleshooting)
             LogThis.Debug($"FORM AFTER SIZING: {this.GetType().Name}, " +
                 $"ClientSize={this.ClientSize.Width}x{this.ClientSize.Height}, " +
-                $"DPI={this.DeviceDpi}, Scale={this.DeviceDpi / 96.0:F2}");
+                $"DPI={this.CreateGraphics().DpiX}, Scale={this.CreateGraphics().DpiX / 96.0:F2}");
         }
 
         // Events...
@@ -83,7 +83,7 @@ namespace MovieRenamer
 
             LogThis.Debug($"FORM: {this.GetType().Name}, " +
                 $"ClientSize={this.ClientSize.Width}x{this.ClientSize.Height}, " +
-                $"DPI={this.DeviceDpi}, Scale={this.DeviceDpi / 96.0:F2}");
+                $"DPI={this.CreateGraphics().DpiX}, Scale={this.CreateGraphics().DpiX / 96.0:F2}");
         }
 
         private void linkPrivacy_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)

@@ -45,7 +45,7 @@ namespace MovieRenamer
             ILog log = LogThis;
             log.Debug($"FORM AFTER SIZING: {GetType().Name}, " +
                       $"ClientSize={ClientSize.Width}x{ClientSize.Height}, " +
-                      $"DPI={DeviceDpi}, Scale={DeviceDpi / 96.0:F2}");
+                      $"DPI={CreateGraphics().DpiX}, Scale={CreateGraphics().DpiX / 96.0:F2}");
         }
 
         private void ReportIssueForm_Load(object sender, EventArgs e)
@@ -66,7 +66,7 @@ namespace MovieRenamer
             ILog log = LogThis;
             log.Debug($"FORM: {GetType().Name}, " +
                       $"ClientSize={ClientSize.Width}x{ClientSize.Height}, " +
-                      $"DPI={DeviceDpi}, Scale={DeviceDpi / 96.0:F2}");
+                      $"DPI={CreateGraphics().DpiX}, Scale={CreateGraphics().DpiX / 96.0:F2}");
 
             Display_Msg("Ready");
             return;

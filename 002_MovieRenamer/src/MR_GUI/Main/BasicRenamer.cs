@@ -12,6 +12,7 @@ namespace MovieRenamer
         private readonly RenamerForm _form;
         private readonly SettingsManager _settingsManager;
         private readonly List<string> _cleanupRules;
+        private readonly HashSet<VideoFile> _batch = [];
 
         public BasicRenamer(RenamerForm form, SettingsManager settingsManager)
         {
@@ -27,6 +28,7 @@ namespace MovieRenamer
         public void Start_Worker(int row)
         {
             _form.btnVS.Enabled = false;
+            _batch.Add(Utilities.LoadedFiles[row]);
 
             BackgroundWorker bgw = new();
             bgw.WorkerReportsProgress = false;
@@ -76,7 +78,7 @@ namespace MovieRenamer
                         ctx.Success = true;
                         break;
 
-                    case RenameOutcome.SuccessManualMove:
+                    case RenameOutcome.ManualMoveRequired:
                         ctx.NewPath = result.NewPath;
                         ctx.Success = true;
                         ctx.ManualMoveRequired = true;
@@ -89,7 +91,7 @@ namespace MovieRenamer
                         ctx.SourceMissing = true;
                         break;
 
-                    case RenameOutcome.Error:
+                    case RenameOutcome.Failed:
                         ctx.Exception = new InvalidOperationException(result.ErrorMessage);
                         break;
                 }
@@ -144,7 +146,7 @@ namespace MovieRenamer
                 {
                     Utilities.LoadedFiles[ctx.Row].Processed = true;
                     Utilities.LoadedFiles[ctx.Row].Checked = false;
-                    Utilities.LoadedFiles[ctx.Row].NewFileName = Path.GetFileName(ctx.NewPath);
+                    Utilities.LoadedFiles[ctx.Row].NewFileName = ctx.NewPath;
 
                     if (ctx.ManualMoveRequired)
                     {
@@ -180,7 +182,7 @@ namespace MovieRenamer
                     {
                         foreach (var vf in Utilities.LoadedFiles)
                         {
-                            if (!string.IsNullOrEmpty(vf.NewFileName))
+                            if (!string.IsNullOrEmpty(vf.NewFileName) && _batch.Contains(vf))
                             {
                                 Utilities.Send_Notification("Video Renaming is complete",
                                     Utilities.FileName_FromOldPath(vf.NewFileName),
@@ -188,6 +190,7 @@ namespace MovieRenamer
                             }
                         }
                     }
+                    _batch.Clear();
                     LogThis.Info("All selected files have been processed.");
 
                     // Select next batch

@@ -24,7 +24,7 @@ namespace MovieRenamer
         public static List<BackgroundWorker> bgws = [];
 
         public static List<int> PIDs = [];
-        public static string VideoScalerPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "VideoScaler") + "\\VideoScaler.exe";
+        public static string VideoScalerPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "VideoScaler", "VideoScaler.exe");
         public static string appDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "MovieRenamer");
         public static string licenseDataPath => IsDebugMode()
             ? Path.Combine(appDataPath, "DebugLicensing")
