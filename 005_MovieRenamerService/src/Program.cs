@@ -1,0 +1,120 @@
+using System.Diagnostics;
+using System.IO.Pipes;
+using System.Reflection;
+using System.Text;
+using System.Text.Json;
+using log4net;
+using MovieRenamer.Core.Configuration;
+using MovieRenamer.Core.Models;
+using MovieRenamer.Core.Parser;
+using MovieRenamer.Core.Services;
+using MovieRenamer.Protocol.Models;
+
+namespace MovieRenamer.Service
+{
+    /// <summary>
+    /// MovieRenamer.Service.exe: scans SourceFolder every ScanIntervalMinutes, renames each video through the
+    /// Core into TargetFolder or TargetTVFolder, and answers the Tray's status and interval requests on the pipe.
+    /// </summary>
+    internal static class Program
+    {
+        private static readonly ILog LogThis = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType!);
+
+        // The folder where MovieRenamer.exe and the Tray keep settings.xml and the cleanup rules.
+        private static readonly string AppDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "MovieRenamer");
+
+        private static readonly SettingsManager SettingsManager = new SettingsManager(Path.Combine(AppDataPath, "settings.xml"));
+        private static readonly CleanupRulesManager CleanupRulesManager = new CleanupRulesManager(AppDataPath);
+        private static readonly ServiceStatus Status = new ServiceStatus { State = ServiceState.Running, IsRunning = true, NextScanTime = DateTime.Now };
+
+        private static void Main()
+        {
+            SettingsManager.LoadAndMigrate(out _);
+            CleanupRulesManager.Load();
+            Status.ScanIntervalMinutes = SettingsManager.Settings.ScanIntervalMinutes;
+            Status.ProcessId = Process.GetCurrentProcess().Id;
+
+            new Thread(ServePipe) { IsBackground = true }.Start();
+
+            while (true)
+            {
+                if (DateTime.Now >= Status.NextScanTime) Scan();
+                Thread.Sleep(1000);
+            }
+        }
+
+        private static void Scan()
+        {
+            var settings = SettingsManager.Settings;
+            Status.State = ServiceState.Scanning;
+            LogThis.Info($"Scanning '{settings.SourceFolder}'.");
+
+            foreach (var file in FileSystemService.Find_Files(settings.SourceFolder, settings.FileExtensions, () => false).ToList())
+            {
+                try
+                {
+                    var isTV = VideoNameParser.Get_VideoType(file.Name) == "TV";
+                    var result = new RenameService().RenameFileAsync(new RenameRequest
+                    {
+                        SourcePath = file.FullName,
+                        TargetFolder = isTV ? settings.TargetTVFolder : settings.TargetFolder,
+                        MovieFormat = settings.MovieFormat,
+                        TVFormat = settings.TVFormat,
+                        CleanupRules = CleanupRulesManager.Rules.Rules,
+                        HistoryFilePath = Path.Combine(AppDataPath, "basicrenamerhistory.xml"),
+                    }).GetAwaiter().GetResult();
+
+                    if (result.Outcome == RenameOutcome.Success)
+                        Status.FilesProcessed++;
+                    else
+                        Status.FilesSkipped++;
+                }
+                catch (Exception ex)
+                {
+                    LogThis.Error($"Error renaming '{file.FullName}'.", ex);
+                    Status.FilesSkipped++;
+                }
+            }
+
+            Status.LastScanTime = DateTime.Now;
+            Status.NextScanTime = Status.LastScanTime.Value.AddMinutes(Status.ScanIntervalMinutes);
+            Status.State = ServiceState.Running;
+        }
+
+        private static void ServePipe()
+        {
+            while (true)
+            {
+                try
+                {
+                    using var pipe = new NamedPipeServerStream(PipeRequest.PipeName, PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances);
+                    pipe.WaitForConnection();
+                    var request = JsonSerializer.Deserialize<PipeRequest>(new StreamReader(pipe, Encoding.UTF8).ReadLine()!)!;
+                    var writer = new StreamWriter(pipe, new UTF8Encoding(false)) { AutoFlush = true };
+                    writer.WriteLine(JsonSerializer.Serialize(Answer(request)));
+                }
+                catch (Exception ex)
+                {
+                    LogThis.Error("Error answering on the pipe.", ex);
+                }
+            }
+        }
+
+        private static PipeResponse Answer(PipeRequest request)
+        {
+            if (request.Command == PipeRequest.SetScanInterval)
+            {
+                if (request.ScanIntervalMinutes <= 0)
+                    return new PipeResponse { Message = "The scan interval must be greater than zero.", Status = Status };
+
+                Status.ScanIntervalMinutes = request.ScanIntervalMinutes;
+                Status.NextScanTime = (Status.LastScanTime ?? DateTime.Now).AddMinutes(request.ScanIntervalMinutes);
+                SettingsManager.Settings.ScanIntervalMinutes = request.ScanIntervalMinutes;
+                SettingsManager.Save();
+                return new PipeResponse { Success = true, Message = $"Scan interval set to {request.ScanIntervalMinutes} minutes.", Status = Status };
+            }
+
+            return new PipeResponse { Success = true, Message = Status.State.ToString(), Status = Status };
+        }
+    }
+}
