@@ -50,7 +50,7 @@ namespace MovieRenamer.Tests
         }
 
         // As the start does: the trial's licence data where there is none, then the Utilities fields.
-        protected static void LoadLicense()
+        internal static void LoadLicense()
         {
             typeof(RenamerForm).Assembly.GetType("MovieRenamer.Program")!
                 .GetMethod("Load_License", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, null);

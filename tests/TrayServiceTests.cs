@@ -1,6 +1,9 @@
 using System.Diagnostics;
+using System.Globalization;
 using System.Reflection;
 using System.Windows.Forms;
+using MovieRenamer.Core;
+using MovieRenamer.Core.Helpers;
 using MovieRenamer.Tray;
 using MovieRenamer.Tray.Helpers;
 using Xunit;
@@ -32,6 +35,8 @@ namespace MovieRenamer.Tests
                 $"<Settings><SourceFolder>{_root}/src</SourceFolder><TargetFolder>{_root}/movies</TargetFolder>" +
                 $"<TargetTVFolder>{_root}/tv</TargetTVFolder><ScanIntervalMinutes>60</ScanIntervalMinutes></Settings>");
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(_root, "data"));
+            Cryptography.Initialize(appData);
+            AppTestBase.LoadLicense(); // MovieRenamer.exe's start grants the trial, whose count the service shares
             AppTestBase.UseThisThreadsContext();
             _form = new MainForm();
         }
@@ -76,6 +81,22 @@ namespace MovieRenamer.Tests
             Assert.Single(Directory.GetFiles(Path.Combine(_root, "tv"), "*.mkv", SearchOption.AllDirectories));
             Assert.Equal(new[] { "holiday clip.mp4", "notes.txt" },
                 Directory.GetFiles(Path.Combine(_root, "src"), "*", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(f => f));
+        }
+
+        [Fact]
+        public void StartService_OnTheTrialNearItsLimit_RenamesOnlyThoseLeft_AndCountsThem()
+        {
+            Cryptography.Save_LicenseData("Trial", "Trial", DateTime.MaxValue.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), Utilities.TrialOperationLimit - 2);
+            foreach (var name in new[] { "Alien.1979", "Heat.1995", "Jaws.1975", "Se7en.1995", "Up.2009" })
+                File.WriteAllText(Path.Combine(_root, "src", name + ".mkv"), "m");
+
+            _form.Show();
+            Call(_form, "mnuStart_Click");
+
+            Until(() => Text("lblFilesProcessedValue") == "2" && Text("lblFilesSkippedValue") == "3");
+            Assert.Equal(2, Directory.GetFiles(Path.Combine(_root, "movies")).Length);
+            Assert.Equal(3, Directory.GetFiles(Path.Combine(_root, "src")).Length);
+            Assert.Equal(Utilities.TrialOperationLimit, Licensing.TrialOperationsUsed());
         }
 
         [Fact]

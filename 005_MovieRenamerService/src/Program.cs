@@ -4,7 +4,9 @@ using System.Reflection;
 using System.Text;
 using System.Text.Json;
 using log4net;
+using MovieRenamer.Core;
 using MovieRenamer.Core.Configuration;
+using MovieRenamer.Core.Helpers;
 using MovieRenamer.Core.Models;
 using MovieRenamer.Core.Parser;
 using MovieRenamer.Core.Services;
@@ -29,6 +31,10 @@ namespace MovieRenamer.Service
 
         private static void Main()
         {
+            // The app's log and licence data: the trial's count is shared with MovieRenamer.exe.
+            Utilities.logFilePath = Path.Combine(Utilities.logFolder, $"MovieRenamer.Service_{DateTime.Now:yyyyMMdd_HHmmss}.log");
+            Utilities.InitializeLogging();
+            Cryptography.Initialize(Utilities.licenseDataPath);
             SettingsManager.LoadAndMigrate(out _);
             CleanupRulesManager.Load();
             Status.ScanIntervalMinutes = SettingsManager.Settings.ScanIntervalMinutes;
@@ -49,8 +55,19 @@ namespace MovieRenamer.Service
             Status.State = ServiceState.Scanning;
             LogThis.Info($"Scanning '{settings.SourceFolder}'.");
 
-            foreach (var file in FileSystemService.Find_Files(settings.SourceFolder, settings.FileExtensions, () => false).ToList())
+            var license = Cryptography.Get_LicenseData();
+            if (license is null)
+                LogThis.Warn("No licence data: MovieRenamer.exe has not been started here, so no trial is granted and nothing is renamed.");
+
+            foreach (var file in license is null ? [] : FileSystemService.Find_Files(settings.SourceFolder, settings.FileExtensions, () => false).ToList())
             {
+                if (!Licensing.IsLicensed(license) && Licensing.TrialOperationsUsed() >= Utilities.TrialOperationLimit)
+                {
+                    LogThis.Warn($"The trial's {Utilities.TrialOperationLimit} renames are used: '{file.FullName}' is skipped.");
+                    Status.FilesSkipped++;
+                    continue;
+                }
+
                 try
                 {
                     var isTV = VideoNameParser.Get_VideoType(file.Name) == "TV";
@@ -65,7 +82,10 @@ namespace MovieRenamer.Service
                     }).GetAwaiter().GetResult();
 
                     if (result.Outcome == RenameOutcome.Success)
+                    {
                         Status.FilesProcessed++;
+                        Licensing.RecordTrialOperation();
+                    }
                     else
                         Status.FilesSkipped++;
                 }
