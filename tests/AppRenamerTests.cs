@@ -70,10 +70,31 @@ namespace MovieRenamer.Tests
         [Fact]
         public void Rename_MovesTheBatches_RecordsHistory_DeletesEmptiedFolders_Back()
         {
-            Src("Inception 2010/Inception.2010.720p.avi");
+            Src("Inception 2010/Inception.GRPX.2010.720p.avi");
             Src("Inception 2010/extras/notes.txt");
             Src("The Matrix 1999.mkv");
             Open("<DeleteFolderFlag>true</DeleteFolderFlag>");
+
+            // With the window open, Settings > Target Strings: add "GRPX" and save, then save Settings (the modal
+            // dialogs are driven once they show). The next Rename uses the rule.
+            using (var driver = new System.Windows.Forms.Timer { Interval = 200, Enabled = true })
+            {
+                driver.Tick += (s, e) =>
+                {
+                    if (Application.OpenForms.Cast<Form>().Last() is SettingsForm settings && driver.Tag is null)
+                    {
+                        driver.Tag = "rules";
+                        settings.BeginInvoke(() => { Call(settings, "btnCleanupRules_Click"); Call(settings, "btnSave_Click"); });
+                    }
+                    else if (Application.OpenForms.Cast<Form>().Last() is CleanupRulesForm rules)
+                    {
+                        Field<TextBox>(rules, "tbRule").Text = "GRPX";
+                        Call(rules, "btnAdd_Click");
+                        Call(rules, "btnSave_Click");
+                    }
+                };
+                Call(_form, "buttonSettings_Click");
+            }
             Find();
             Call(_form, "buttonGoBack_Click");
             Assert.False(Step2);
@@ -91,7 +112,7 @@ namespace MovieRenamer.Tests
                 Directory.GetFiles(Path.Combine(Root, "movies")).Select(Path.GetFileName).OrderBy(f => f));
             Assert.False(Directory.Exists(Path.Combine(Root, "src", "Inception 2010")));
             string history = File.ReadAllText(Utilities.BasicHistoryPath);
-            Assert.Contains("from=\"Inception.2010.720p.avi\"", history);
+            Assert.Contains("from=\"Inception.GRPX.2010.720p.avi\"", history);
             Assert.Contains("from=\"The Matrix 1999.mkv\"", history);
         }
 

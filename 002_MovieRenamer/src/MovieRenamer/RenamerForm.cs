@@ -15,7 +15,7 @@ namespace MovieRenamer
         private static readonly ILog LogThis = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         private readonly SettingsManager _settingsManager;
-        private readonly BasicRenamer _basicRenamer;
+        private BasicRenamer _basicRenamer;
 
         public RenamerForm(SettingsManager settingsManager)
         {
@@ -179,6 +179,7 @@ namespace MovieRenamer
                 settings.ShowDialog(this);
             }
             Load_Settings();
+            _basicRenamer = new BasicRenamer(this, _settingsManager); // with the cleanup rules saved there
         }
 
         private void buttonAbout_Click(object sender, EventArgs e)
