@@ -199,34 +199,58 @@ namespace MovieRenamer.Tests
             Assert.StartsWith("Trial  (License expires in: ", Field<Label>(form, "lblLicenseKey").Text);
         }
 
+        // Where the mail stand-in (stubs/smtp, started with stubs/web) stores each message it receives.
+        private static readonly string MailDir = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "..", "..", "stubs", "smtp", ".run", "mail"));
+
+        private static List<string> MailSince(string[] before) =>
+            Directory.GetFiles(MailDir).Except(before).OrderBy(f => f).Select(File.ReadAllText).ToList();
+
         [Fact]
-        public void ReportIssue_RefusesAnEmptyDescription_QueuesReportsOffline()
+        public void ReportIssue_RefusesAnEmptyDescription_MailsReportsToSupport()
         {
+            string[] before = Directory.GetFiles(MailDir);
             using var form = new ReportIssue();
             form.Show();
             Assert.Equal("Trial User", Field<Label>(form, "lblFullName").Text);
             Call(form, "btnSubmit_Click");
             Assert.Equal("Fill in Description before submitting.", Status(form));
-            Assert.False(File.Exists(Utilities.binMailQueuePath));
+            Assert.Empty(MailSince(before));
 
-            Field<TextBox>(form, "tbDescription").Text = "Find misses files";
-            Call(form, "btnSubmit_Click");
             string attachment = Path.Combine(Root, "shot.txt");
-            File.WriteAllText(attachment, "x");
+            File.WriteAllText(attachment, "attached text");
             form.GetType().GetField("attachmentPath", BindingFlags.NonPublic | BindingFlags.Instance)!.SetValue(form, attachment);
             form.GetType().GetField("attachmentIncluded", BindingFlags.NonPublic | BindingFlags.Instance)!.SetValue(form, true);
+            Field<TextBox>(form, "tbDescription").Text = "Find misses files";
+            Call(form, "btnSubmit_Click");
             Field<RadioButton>(form, "rbFeature").Checked = true;
             Field<TextBox>(form, "tbDescription").Text = "Add a dark theme";
             Call(form, "btnSubmit_Click");
             Assert.Equal("Report was submitted to Support successfully.", Status(form));
 
-            Cryptography.Decrypt_File(Utilities.binMailQueuePath, Utilities.mailQueuePath);
-            var queued = System.Text.Json.JsonSerializer.Deserialize<List<Utilities.EmailClass>>(File.ReadAllText(Utilities.mailQueuePath))!;
-            Assert.Equal(new[] { "Bug Report", "Feature Request" }, queued.Select(m => m.Subject));
-            Assert.Contains("Customer Name: Trial User", queued[0].Body);
-            Assert.EndsWith("Find misses files", queued[0].Body);
-            Assert.Equal("N/A", queued[0].AttachmentPath);
-            Assert.Equal(attachment, queued[1].AttachmentPath);
+            List<string> sent = MailSince(before);
+            Assert.Equal(2, sent.Count);
+            foreach (string header in new[] { "From: movierenamer@vendor.example", "To: support@vendor.example", "Subject: Bug Report" })
+                Assert.Contains(header, sent[0]);
+            foreach (string text in new[] { "Customer Name: Trial User", "Find misses files", "filename=shot.txt",
+                Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("attached text")) })
+                Assert.Contains(text, sent[0]);
+            Assert.Contains("Subject: Feature Request", sent[1]);
+            Assert.Contains("Add a dark theme", sent[1]);
+            Assert.False(File.Exists(Utilities.binMailQueuePath));
+        }
+
+        [Fact]
+        public void SendQueuedMail_AtStart_SendsTheQueuedReports_AndDeletesTheQueue()
+        {
+            typeof(Utilities).GetMethod("Queue_Mail", BindingFlags.NonPublic | BindingFlags.Static)!
+                .Invoke(null, new object[] { "Bug Report", "False", "Queued while offline", null });
+            Assert.True(File.Exists(Utilities.binMailQueuePath));
+            string[] before = Directory.GetFiles(MailDir);
+
+            Utilities.Send_Queued_Mail();
+
+            Assert.Contains("Queued while offline", Assert.Single(MailSince(before)));
+            Assert.False(File.Exists(Utilities.binMailQueuePath));
         }
     }
 }

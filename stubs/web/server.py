@@ -1,7 +1,8 @@
 # Stand-in for the web services that MovieRenamer calls and that cannot be reached here:
 # www.wikidata.org (wbsearchentities, wbgetentities P577), api.tvmaze.com (singlesearch/shows,
-# shows/{id}/episodebynumber), deploy.vendor.example (the Updater's files) and api.vendor.example
-# (the Updater's POST product-version). One HTTPS server on 127.0.0.1:443, chosen by Host header.
+# shows/{id}/episodebynumber), deploy.vendor.example (the Updater's files), api.vendor.example
+# (the Updater's POST product-version) and google.com (Utilities.IsInternetAvailable's check).
+# One HTTPS server on 127.0.0.1:443, chosen by Host header.
 # Wikidata and TVmaze answers are searched in data.json; start.sh makes the certificate and starts it.
 # Usage: server.py CERT KEY DEPLOY_DIR   (POSTs are appended to DEPLOY_DIR/product-version.log)
 import json, os, ssl, sys, time
@@ -75,6 +76,8 @@ class Handler(BaseHTTPRequestHandler):
             return self.reply(*wikidata(url.path, q))
         if host == "api.tvmaze.com":
             return self.reply(*tvmaze(url.path, q))
+        if host == "google.com":
+            return self.reply(200, b"", "text/html")
         if host == "deploy.vendor.example":
             file = os.path.realpath(os.path.join(DEPLOY, unquote(url.path).lstrip("/")))
             if file.startswith(DEPLOY + os.sep) and os.path.isfile(file):
