@@ -439,6 +439,7 @@ namespace MovieRenamer
             tblTop.RowStyles.Add(new RowStyle());
             tblTop.RowStyles.Add(new RowStyle());
             tblTop.Size = new System.Drawing.Size(523, 92);
+            tblTop.MinimumSize = new System.Drawing.Size(0, 92);
             tblTop.TabIndex = 105;
             // 
             // tblBottom
