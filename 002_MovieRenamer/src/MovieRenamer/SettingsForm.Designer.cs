@@ -120,6 +120,7 @@ namespace MovieRenamer
             this.statusStrip.Margin = new System.Windows.Forms.Padding(5, 0, 0, 0);
             this.statusStrip.Name = "statusStrip";
             this.statusStrip.Size = new System.Drawing.Size(679, 22);
+            this.statusStrip.MinimumSize = new System.Drawing.Size(0, 22);
             this.statusStrip.SizingGrip = false;
             this.statusStrip.TabIndex = 0;
             this.statusStrip.Text = "statusStrip1";
