@@ -197,6 +197,22 @@ namespace MovieRenamer.Tests
             Assert.Contains("Step 1:  click 'Find'", Field<TextBox>(form, "tbCommentary").Text);
             Assert.Equal("Trial User", Field<Label>(form, "lblUserName").Text);
             Assert.StartsWith("Trial  (License expires in: ", Field<Label>(form, "lblLicenseKey").Text);
+
+            // A link goes to the desktop's URL opener (xdg-open, which hands it to $BROWSER); About stays open.
+            string browser = Path.Combine(Root, "browser.sh"), opened = Path.Combine(Root, "opened.txt");
+            File.WriteAllText(browser, $"echo \"$1\" > '{opened}'\n");
+            Environment.SetEnvironmentVariable("BROWSER", "sh " + browser);
+            try
+            {
+                typeof(About).GetMethod("linkPrivacy_LinkClicked", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(form, new object[] { null, null });
+                Until(() => File.Exists(opened) && File.ReadAllText(opened).Length > 0);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("BROWSER", null);
+            }
+            Assert.Equal("https://web.vendor.example/home/PrivacyPolicy.html", File.ReadAllText(opened).Trim());
+            Assert.True(form.Visible);
         }
 
         // Where the mail stand-in (stubs/smtp, started with stubs/web) stores each message it receives.

@@ -86,13 +86,18 @@ namespace MovieRenamer
                 $"DPI={this.CreateGraphics().DpiX}, Scale={this.CreateGraphics().DpiX / 96.0:F2}");
         }
 
+        // Mono cannot open a URL through the shell on Linux: there the desktop's URL opener, xdg-open, gets it.
+        private static ProcessStartInfo UrlStartInfo(string url) => Environment.OSVersion.Platform == PlatformID.Unix
+            ? new ProcessStartInfo("xdg-open", url) { UseShellExecute = false }
+            : new ProcessStartInfo(url) { UseShellExecute = true };
+
         private void linkPrivacy_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            Process.Start(new ProcessStartInfo("https://web.vendor.example/home/PrivacyPolicy.html") { UseShellExecute = true });
+            Process.Start(UrlStartInfo("https://web.vendor.example/home/PrivacyPolicy.html"));
         }
         private void linkTerms_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            Process.Start(new ProcessStartInfo("https://web.vendor.example/home/TermsAndConditions.html") { UseShellExecute = true });
+            Process.Start(UrlStartInfo("https://web.vendor.example/home/TermsAndConditions.html"));
         }
         private void LinkAttribution_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
@@ -100,7 +105,7 @@ namespace MovieRenamer
             {
                 if (clickedLink.Tag is string url && !string.IsNullOrWhiteSpace(url))
                 {
-                    Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
+                    Process.Start(UrlStartInfo(url));
                 }
             }
         }
