@@ -87,7 +87,7 @@ namespace MovieRenamer.Tests
         }
 
         // Runs the messages (workers' completions and awaits come back through them) until done.
-        protected static void Until(Func<bool> done, int seconds = 30)
+        internal static void Until(Func<bool> done, int seconds = 30)
         {
             var end = DateTime.Now.AddSeconds(seconds);
             while (!done() && DateTime.Now < end)

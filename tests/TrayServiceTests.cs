@@ -7,6 +7,7 @@ using MovieRenamer.Core.Helpers;
 using MovieRenamer.Tray;
 using MovieRenamer.Tray.Helpers;
 using Xunit;
+using static MovieRenamer.Tests.AppTestBase;
 
 namespace MovieRenamer.Tests
 {
@@ -182,17 +183,5 @@ namespace MovieRenamer.Tests
 
         private static void Call(MainForm form, string handler) =>
             typeof(MainForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(form, new object[] { null, EventArgs.Empty });
-
-        // Runs the window's messages (the handlers' awaits come back through them) until done.
-        private static void Until(Func<bool> done, int seconds = 30)
-        {
-            var end = DateTime.Now.AddSeconds(seconds);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            Assert.True(done());
-        }
     }
 }

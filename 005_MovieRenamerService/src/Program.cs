@@ -22,11 +22,9 @@ namespace MovieRenamer.Service
     {
         private static readonly ILog LogThis = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType!);
 
-        // The folder where MovieRenamer.exe and the Tray keep settings.xml and the cleanup rules.
-        private static readonly string AppDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "MovieRenamer");
-
-        private static readonly SettingsManager SettingsManager = new SettingsManager(Path.Combine(AppDataPath, "settings.xml"));
-        private static readonly CleanupRulesManager CleanupRulesManager = new CleanupRulesManager(AppDataPath);
+        // MovieRenamer.exe's settings.xml and cleanup rules, which the Tray edits too.
+        private static readonly SettingsManager SettingsManager = new SettingsManager(Utilities.settingsPath);
+        private static readonly CleanupRulesManager CleanupRulesManager = new CleanupRulesManager(Utilities.appDataPath);
         private static readonly ServiceStatus Status = new ServiceStatus { State = ServiceState.Running, IsRunning = true, NextScanTime = DateTime.Now };
 
         private static void Main()
@@ -78,7 +76,7 @@ namespace MovieRenamer.Service
                         MovieFormat = settings.MovieFormat,
                         TVFormat = settings.TVFormat,
                         CleanupRules = CleanupRulesManager.Rules.Rules,
-                        HistoryFilePath = Path.Combine(AppDataPath, "basicrenamerhistory.xml"),
+                        HistoryFilePath = Utilities.BasicHistoryPath,
                     }).GetAwaiter().GetResult();
 
                     if (result.Outcome == RenameOutcome.Success)
