@@ -80,15 +80,20 @@ namespace MovieRenamer.Tests
                 File.Copy(Path.Combine(Bin, exe), Path.Combine(Files, exe));
             File.WriteAllText(Path.Combine(Files, "notes.txt"), "v2");
             Publish(Https, Listed([.. exes, "notes.txt"]));
+            var tray = Path.Combine(app, "MovieRenamer.Tray.exe");
+            using var oldTray = Start("mono", $"\"{tray}\"", Env);
+            Until(() => Pids(tray).Contains(oldTray.Id));
 
             Assert.Equal(0, Run("update " + app));
 
             Assert.Equal("v2", File.ReadAllText(Path.Combine(app, "notes.txt")));
             var log = Log("MovieRenamer");
             Assert.Contains("Backed up MovieRenamer.Tray.exe.", log);
+            Assert.Contains($"Stopping MovieRenamer.Tray, PID {oldTray.Id}...", log);
+            Assert.DoesNotContain(oldTray.Id, Pids(tray));
             Assert.Contains("Updated application started.", log);
             Assert.NotEmpty(Pids(Path.Combine(app, "MovieRenamer.Service.exe")));
-            Assert.NotEmpty(Pids(Path.Combine(app, "MovieRenamer.Tray.exe")));
+            Assert.Single(Pids(tray));
         }
 
         [Fact]
@@ -160,16 +165,22 @@ namespace MovieRenamer.Tests
         private int Run(string args, string script = "exec mono \"$UPDATER\" $UPDATER_ARGS >\"$HOME/out.log\" 2>&1")
         {
             File.WriteAllText(Path.Combine(_tmp, "run.sh"), script);
-            return Exec("bash", Path.Combine(_tmp, "run.sh"), 120, ("HOME", _tmp), ("XDG_DATA_HOME", Path.Combine(_tmp, "share")),
-                ("TMPDIR", _tmp), ("UPDATER", Path.Combine(Bin, "Updater.exe")), ("UPDATER_ARGS", args));
+            return Exec("bash", Path.Combine(_tmp, "run.sh"), 120, [.. Env, ("UPDATER", Path.Combine(Bin, "Updater.exe")), ("UPDATER_ARGS", args)]);
         }
 
-        private static int Exec(string file, string args, int seconds, params (string, string)[] env)
+        private (string, string)[] Env => [("HOME", _tmp), ("XDG_DATA_HOME", Path.Combine(_tmp, "share")), ("TMPDIR", _tmp)];
+
+        private static Process Start(string file, string args, params (string, string)[] env)
         {
             var info = new ProcessStartInfo(file, args) { UseShellExecute = false };
             foreach (var (name, value) in env)
                 info.EnvironmentVariables[name] = value;
-            using var process = Process.Start(info);
+            return Process.Start(info);
+        }
+
+        private static int Exec(string file, string args, int seconds, params (string, string)[] env)
+        {
+            using var process = Start(file, args, env);
             if (!process.WaitForExit(seconds * 1000))
             {
                 process.Kill();

@@ -573,7 +573,9 @@ namespace Updater
 
         private bool StopProcessByName(string processName)
         {
-            var processes = Process.GetProcessesByName(processName);
+            var processes = Environment.OSVersion.Platform == PlatformID.Unix
+                ? Process.GetProcesses().Where(p => CommandLineRuns(p.Id, processName + ".exe")).ToArray()
+                : Process.GetProcessesByName(processName);
 
             if (processes.Length == 0)
             {
@@ -593,7 +595,7 @@ namespace Updater
 
                         process.Kill(entireProcessTree: true);
 
-                        if (!process.WaitForExit(10000))
+                        if (!WaitForExit(process, processName + ".exe"))
                         {
                             throw new TimeoutException(
                                 $"Timed out waiting for {processName} to exit.");
@@ -612,6 +614,24 @@ namespace Updater
             }
 
             return stoppedAnyProcess;
+        }
+
+        // Under Mono every managed process is named after the runtime; its command line (/proc/<pid>/cmdline) names the .exe.
+        private static bool CommandLineRuns(int pid, string exe)
+        {
+            try { return File.ReadAllText($"/proc/{pid}/cmdline").Split('\0').Any(arg => Path.GetFileName(arg) == exe); }
+            catch (Exception) { return false; }
+        }
+
+        // Mono cannot wait for a process that it did not start: under Unix the wait lasts while the pid runs the .exe.
+        private static bool WaitForExit(Process process, string exe)
+        {
+            if (Environment.OSVersion.Platform != PlatformID.Unix)
+                return process.WaitForExit(10000);
+
+            for (var waited = 0; waited < 10000 && CommandLineRuns(process.Id, exe); waited += 100)
+                Thread.Sleep(100);
+            return !CommandLineRuns(process.Id, exe);
         }
 
         private async Task StartMovieRenamerTray(string installDir)
