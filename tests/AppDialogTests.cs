@@ -255,13 +255,34 @@ namespace MovieRenamer.Tests
             Assert.False(File.Exists(Utilities.binMailQueuePath));
         }
 
+        private static void Bash(string script)
+        {
+            using var bash = Process.Start("bash", "-c \"" + script + "\"");
+            bash.WaitForExit();
+        }
+
         [Fact]
-        public void SendQueuedMail_AtStart_SendsTheQueuedReports_AndDeletesTheQueue()
+        public void SendQueuedMail_AtStart_SendsTheQueuedReports_AndKeepsThemWhileTheServerIsDown()
         {
             typeof(Utilities).GetMethod("Queue_Mail", BindingFlags.NonPublic | BindingFlags.Static)!
                 .Invoke(null, new object[] { "Bug Report", "False", "Queued while offline", null });
             Assert.True(File.Exists(Utilities.binMailQueuePath));
             string[] before = Directory.GetFiles(MailDir);
+
+            // While Support's mail server is down the report stays queued; it goes once the server is back.
+            string smtp = Path.GetDirectoryName(MailDir), port = "(: > /dev/tcp/127.0.0.1/2525) 2>/dev/null";
+            Bash($"kill $(cat {smtp}/server.pid); for i in $(seq 50); do {port} || break; sleep 0.1; done");
+            try
+            {
+                Utilities.Send_Queued_Mail();
+            }
+            finally
+            {
+                Bash($"nohup python3 {smtp}/../server.py {MailDir} > {smtp}/server.log 2>&1 & echo $! > {smtp}/server.pid; " +
+                     $"for i in $(seq 50); do {port} && break; sleep 0.1; done");
+            }
+            Assert.True(File.Exists(Utilities.binMailQueuePath));
+            Assert.Empty(MailSince(before));
 
             Utilities.Send_Queued_Mail();
 

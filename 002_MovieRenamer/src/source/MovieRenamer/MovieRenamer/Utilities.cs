@@ -283,7 +283,7 @@ namespace MovieRenamer
                     {
                         client.EnableSsl = bool.Parse(Get_EmailSetting("SmtpEnableSsl"));
                         client.UseDefaultCredentials = false;
-                        client.Credentials = new NetworkCredential(Get_EmailSetting("EmailUsername"), Get_EmailSetting("EmailPassword"));
+                        client.Credentials = new NetworkCredential(Get_EmailSetting("EmailUsername"), Environment.GetEnvironmentVariable("MOVIERENAMER_EMAIL_PASSWORD"));
                         client.DeliveryMethod = SmtpDeliveryMethod.Network;
                         client.Send(msg);
                     }
@@ -345,18 +345,21 @@ namespace MovieRenamer
                 var oldText = File.ReadAllText(mailQueuePath);
                 File.Delete(mailQueuePath);
                 List<EmailClass>? emails = JsonSerializer.Deserialize<List<EmailClass>>(oldText);
+                File.Delete(binMailQueuePath);
 
                 if (emails is not null)
                 {
                     foreach (EmailClass email in emails)
                     {
+                        string result;
                         if (email.AttachmentPath == "N/A")
-                            Send_Mail(email.Subject!, bool.Parse(email.IsHtml!), email.Body!, null!);
+                            result = Send_Mail(email.Subject!, bool.Parse(email.IsHtml!), email.Body!, null!);
                         else
-                            Send_Mail(email.Subject!, bool.Parse(email.IsHtml!), email.Body!, email.AttachmentPath!);
+                            result = Send_Mail(email.Subject!, bool.Parse(email.IsHtml!), email.Body!, email.AttachmentPath!);
+                        if (result != "Success" && result != "Queued")
+                            Queue_Mail(email.Subject!, email.IsHtml!, email.Body!, email.AttachmentPath!);
                     }
                 }
-                File.Delete(binMailQueuePath);
             }
         }
 
