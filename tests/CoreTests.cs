@@ -63,6 +63,15 @@ namespace MovieRenamer.Tests
         }
 
         [Fact]
+        public async Task Cleanup_removes_whole_tags_and_release_groups_but_keeps_the_title()
+        {
+            var service = new RenameService();
+            foreach (var (file, renamed) in new[] { ("Paddington.2014.1080p.mkv", "Paddington (2014).mkv"),
+                ("Spider-Man.2002.720p.mkv", "Spider Man (2002).mkv"), ("Some.Movie.x264-GRP.2010.mkv", "Some Movie (2010).mkv") })
+                Assert.Equal(Path.Combine(Target, renamed), (await service.RenameFileAsync(Request(MakeFile(file)))).NewPath);
+        }
+
+        [Fact]
         public async Task TV_episode_is_moved_to_show_and_season_folders()
         {
             string source = MakeFile("show.name.s01e02.720p.mkv");

@@ -39,6 +39,10 @@ namespace MovieRenamer.Tests
             Assert.True(File.Exists(found.NewPath));
             Assert.Equal("Q25188", found.MovieId);
 
+            var remake = await Rename("Dune.2021.2160p.mkv"); // the 1984 film comes first in the search
+            Assert.Equal(Path.Combine(Target, "Dune (2021).mkv"), remake.NewPath);
+            Assert.Equal("Q31199069", remake.MovieId);
+
             var unknown = await Rename("Some.Unknown.Picture.1999.mkv");
             Assert.Equal(Path.Combine(Target, "Some Unknown Picture (1999).mkv"), unknown.NewPath);
             Assert.Equal("", unknown.MovieId);

@@ -79,14 +79,18 @@ namespace MovieRenamer.Core.Services
                     .Replace('_', ' ')
                     .Trim();
 
-                if (filename.Contains(cleanedRule, StringComparison.OrdinalIgnoreCase))
+                // Whole words only: "DD" goes from "DD5 1", not from "Paddington"
+                var wholeRule = @"(?:(?<!\w)|(?=\W))" + Regex.Escape(cleanedRule) + @"(?:(?!\w)|(?<=\W))";
+
+                if (Regex.IsMatch(filename, wholeRule, RegexOptions.IgnoreCase))
                 {
                     LogThis.Info("Removing '" + cleanedRule + "'");
 
-                    filename = filename.Replace(
-                        cleanedRule,
+                    filename = Regex.Replace(
+                        filename,
+                        wholeRule,
                         "",
-                        StringComparison.OrdinalIgnoreCase);
+                        RegexOptions.IgnoreCase);
                 }
             }
 
@@ -96,8 +100,10 @@ namespace MovieRenamer.Core.Services
             {
                 var trailingToken = filename[(releaseGroupSeparatorIndex + 1)..].Trim();
 
+                // A release group follows its removed tag (" -GRP" from "x264-GRP"); a title's hyphen ("Spider-Man", "Impossible - Fallout") stays
                 if (!string.IsNullOrWhiteSpace(trailingToken) &&
-                    !trailingToken.Contains(' '))
+                    !trailingToken.Contains(' ') &&
+                    filename.Contains(" -" + trailingToken))
                 {
                     LogThis.Info(
                         "Removing release group '" + trailingToken + "'");
@@ -301,6 +307,12 @@ namespace MovieRenamer.Core.Services
 
                         string wikidataYear =
                             yearMatch.Groups[1].Value;
+
+                        // Another film of the same title (a remake): its year is not this file's
+                        if (Math.Abs(int.Parse(wikidataYear) - int.Parse(originalYear)) > 1)
+                        {
+                            continue;
+                        }
 
                         LogThis.Debug(
                             $"Wikidata match: '{movieTitle}' -> {id}, " +
