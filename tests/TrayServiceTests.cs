@@ -161,6 +161,10 @@ namespace MovieRenamer.Tests
             Assert.False(_form.Visible);
             Assert.False(_form.IsDisposed);
 
+            var shutdown = new FormClosingEventArgs(CloseReason.WindowsShutDown, false); // Windows ends the session: the Tray lets it close
+            typeof(MainForm).GetMethod("MainForm_FormClosing", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(_form, new object[] { null, shutdown });
+            Assert.False(shutdown.Cancel);
+
             Call(_form, "mnuExit_Click");
             Assert.True(_form.IsDisposed);
         }

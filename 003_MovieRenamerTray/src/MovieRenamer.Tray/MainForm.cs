@@ -105,7 +105,7 @@ namespace MovieRenamer.Tray
 
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (this._allowExit) return;
+            if (this._allowExit || e.CloseReason != CloseReason.UserClosing) return;
 
             e.Cancel = true;
             this.Hide();
