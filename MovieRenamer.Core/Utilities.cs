@@ -13,7 +13,7 @@ namespace MovieRenamer.Core
                 return false;
             }
 
-            return !(Environment.OSVersion.Version.Build < 22000);
+            return Environment.OSVersion.Version.Build >= 22000;
         }
     }
 }

@@ -151,9 +151,9 @@ namespace MovieRenamer.Core.Services
             { }
         }
 
-        public static bool IsLocked(string f, int timeoutSeconds = 0)
+        public static bool IsLocked(string path, int timeoutSeconds = 0)
         {
-            string filePath = Path.GetFullPath(f);
+            string filePath = Path.GetFullPath(path);
             DateTime startTime = DateTime.Now;
             DateTime timeoutEnd = startTime.AddSeconds(timeoutSeconds);
 

@@ -202,10 +202,8 @@ namespace MovieRenamer.Core.Services
 
                 foreach (var result in results.EnumerateArray())
                 {
-                    root = result.GetProperty("id");
-
                     string id =
-                        root.GetString() ?? "";
+                        result.GetProperty("id").GetString() ?? "";
 
                     string description = "";
 
@@ -241,13 +239,8 @@ namespace MovieRenamer.Core.Services
                     using var claimsDoc =
                         JsonDocument.Parse(claimsResponse);
 
-                    root =
-                        claimsDoc.RootElement;
-
-                    root = root.GetProperty("entities");
-
                     var entity =
-                        root.GetProperty(id);
+                        claimsDoc.RootElement.GetProperty("entities").GetProperty(id);
 
                     // P577 = publication/release date
                     if (!entity.TryGetProperty("claims", out var claims))
@@ -518,8 +511,8 @@ namespace MovieRenamer.Core.Services
                 int season = int.Parse(match.Groups["Season"].Value);
                 int episode = int.Parse(match.Groups["Episode"].Value);
 
-                string season2 = season.ToString();
-                string episode2 = episode.ToString("00");
+                string seasonText = season.ToString();
+                string episodeText = episode.ToString("00");
 
                 LogThis.Debug($"TVmaze lookup: '{showName}' S{season:00}E{episode:00}");
 
@@ -555,8 +548,8 @@ namespace MovieRenamer.Core.Services
                             format[i],
                             seriesName,
                             "",
-                            season2,
-                            episode2,
+                            seasonText,
+                            episodeText,
                             episodeTitle,
                             "",
                             "");
@@ -622,9 +615,9 @@ namespace MovieRenamer.Core.Services
 
                         string sourceDirectory = Path.GetDirectoryName(filePath)!;
 
-                        string newFilename2 = Path.GetFileName(newFilePath);
+                        string targetFileName = Path.GetFileName(newFilePath);
 
-                        string lockedNameFilePath = Path.Combine(sourceDirectory, newFilename2);
+                        string lockedNameFilePath = Path.Combine(sourceDirectory, targetFileName);
 
                         cancellationToken.ThrowIfCancellationRequested();
 
@@ -697,22 +690,16 @@ namespace MovieRenamer.Core.Services
                 using var showDoc =
                     JsonDocument.Parse(showResponse);
 
-                var root =
-                    showDoc.RootElement;
-
-                root =
-                    root.GetProperty("id");
-
                 int showId =
-                    root.GetInt32();
+                    showDoc.RootElement.GetProperty("id").GetInt32();
 
-                string eapisodeApiUrl =
+                string episodeApiUrl =
                     $"https://api.tvmaze.com/shows/{showId}/episodebynumber" +
                     $"?season={season}&number={episode}";
 
                 string episodeResponse =
                     await client.GetStringAsync(
-                        eapisodeApiUrl,
+                        episodeApiUrl,
                         cancellationToken);
 
                 LogThis.Debug(
@@ -727,23 +714,11 @@ namespace MovieRenamer.Core.Services
                     MazeTVId = showId,
                 };
 
-                root =
-                    showDoc.RootElement;
-
-                root =
-                    root.GetProperty("name");
-
                 result.SeriesName =
-                    root.GetString();
-
-                root =
-                    episodeDoc.RootElement;
-
-                root =
-                    root.GetProperty("name");
+                    showDoc.RootElement.GetProperty("name").GetString();
 
                 result.EpisodeTitle =
-                    root.GetString();
+                    episodeDoc.RootElement.GetProperty("name").GetString();
 
                 return result;
             }
