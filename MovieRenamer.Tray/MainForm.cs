@@ -97,10 +97,10 @@ namespace MovieRenamer.Tray
             }
             catch (Exception ex)
             {
-                LogThis.Error(($"Error setting window color: {ex.Message}"));
+                LogThis.Error($"Error setting window color: {ex.Message}");
             }
 
-            this._statusTimer?.Start();
+            this._statusTimer.Start();
         }
 
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
