@@ -97,8 +97,8 @@ namespace Updater
 
             try
             {
-                int renderingPolicy = 11829830;
-                DwmSetWindowAttribute(Handle, 35, ref renderingPolicy, Marshal.SizeOf(renderingPolicy));
+                int titleBarColor = 11829830;
+                DwmSetWindowAttribute(Handle, 35, ref titleBarColor, Marshal.SizeOf(titleBarColor));
 
                 ///////////////////////////////////////////////
                 // SET INSTALL DIRECTORY
@@ -360,7 +360,7 @@ namespace Updater
 
 
         ///////////////////////////////////////////////
-        // GET UPDATE INFO (NEW)
+        // GET UPDATE INFO
         ///////////////////////////////////////////////
 
         private async Task<UpdaterInfo> GetUpdaterInfo()
@@ -1352,9 +1352,9 @@ namespace Updater
                     throw; // let the outer catch report the failure and exit
                 }
 
-                var fileInfo = FileVersionInfo.GetVersionInfo(destination);
+                var fileVersionInfo = FileVersionInfo.GetVersionInfo(destination);
 
-                Log("Downloaded file version: " + fileInfo.FileVersion);
+                Log("Downloaded file version: " + fileVersionInfo.FileVersion);
                 Log("Downloaded " + file.Name);
             }
 
