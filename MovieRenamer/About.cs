@@ -43,7 +43,7 @@ namespace MovieRenamer
         {
             if (Utilities.win11)
             {
-                int attributeValue = unchecked((int)0xB48246);
+                int attributeValue = 0xB48246;
                 _ = DwmSetWindowAttribute(this.Handle, 35, ref attributeValue, Marshal.SizeOf(attributeValue));
             }
 

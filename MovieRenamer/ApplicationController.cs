@@ -78,8 +78,6 @@ public class ApplicationController : WindowsFormsApplicationBase
 #pragma warning restore CA1416 // Validate platform compatibility
 
         LogThis.Debug($"Single instance of the mainform was brought into focus.");
-        return;
-
     }
 
     /// <summary>

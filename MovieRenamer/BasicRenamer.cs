@@ -185,8 +185,8 @@ namespace MovieRenamer
                             if (!string.IsNullOrEmpty(vf.NewFileName) && _batch.Contains(vf))
                             {
                                 Utilities.Send_Notification("Video Renaming is complete",
-                                    Utilities.FileName_FromOldPath(vf.NewFileName),
-                                    Utilities.Dir_FromOldPath(vf.NewFileName));
+                                    Utilities.FileName_FromPath(vf.NewFileName),
+                                    Utilities.Dir_FromPath(vf.NewFileName));
                             }
                         }
                     }

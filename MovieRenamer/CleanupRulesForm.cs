@@ -36,21 +36,21 @@ namespace MovieRenamer
                 if (Utilities.win11)
                 {
                     int attr = 0x00B48246;
-                    DwmSetWindowAttribute(this.Handle, 35, ref attr, Marshal.SizeOf((object)attr));
+                    DwmSetWindowAttribute(this.Handle, 35, ref attr, Marshal.SizeOf(attr));
                 }
             }
             catch (Exception ex)
             {
                 LogThis.Error($"Error setting window color: {ex.Message}");
             }
-            Load_Settings();
+            Load_Rules();
             LogThis.Debug($"FORM: {GetType().Name}, " +
                   $"ClientSize={ClientSize.Width}x{ClientSize.Height}, " +
                   $"DPI={CreateGraphics().DpiX}, Scale={CreateGraphics().DpiX / 96.0:F2}");
             Display_Msg("Ready");
         }
 
-        private void Load_Settings()
+        private void Load_Rules()
         {
             _cleanupRulesManager.Load();
 
@@ -91,7 +91,7 @@ namespace MovieRenamer
 
         private void btnReload_Click(object sender, EventArgs e)
         {
-            Load_Settings();
+            Load_Rules();
             Display_Msg("Rules reloaded.");
         }
 

@@ -36,14 +36,12 @@ namespace MovieRenamer
         {
             InitializeComponent();
             KeyPreview = true;
-            return;
         }
         protected override void OnShown(EventArgs e)
         {
             ChildFormSizing.SizeChildForm(this, ChildFormSizing.ChildFormType.ReportIssue);
 
-            ILog log = LogThis;
-            log.Debug($"FORM AFTER SIZING: {GetType().Name}, " +
+            LogThis.Debug($"FORM AFTER SIZING: {GetType().Name}, " +
                       $"ClientSize={ClientSize.Width}x{ClientSize.Height}, " +
                       $"DPI={CreateGraphics().DpiX}, Scale={CreateGraphics().DpiX / 96.0:F2}");
         }
@@ -63,13 +61,11 @@ namespace MovieRenamer
             rbBug.Checked = true;
             tbDescription.Focus();
 
-            ILog log = LogThis;
-            log.Debug($"FORM: {GetType().Name}, " +
+            LogThis.Debug($"FORM: {GetType().Name}, " +
                       $"ClientSize={ClientSize.Width}x{ClientSize.Height}, " +
                       $"DPI={CreateGraphics().DpiX}, Scale={CreateGraphics().DpiX / 96.0:F2}");
 
             Display_Msg("Ready");
-            return;
         }
         private void Get_ProductVersion()
         {
@@ -81,13 +77,12 @@ namespace MovieRenamer
             LogThis.Info("Product Version: " + productVersion);
 
             lblProductName.Text = productName;
-            lblBuildNo.Text = $"{FVI.FileVersion}";
-            return;
+            lblBuildNo.Text = FVI.FileVersion;
         }
         private void Load_userData()
         {
-            List<string> creds = Cryptography.Get_UserData();
-            lblFullName.Text = creds[2];
+            List<string> userData = Cryptography.Get_UserData();
+            lblFullName.Text = userData[2];
 
             if (lblFullName.Text == "Anonymous" || lblFullName.Text == "Trial User")
             {
@@ -95,9 +90,8 @@ namespace MovieRenamer
             }
             else
             {
-                lblEmailAddress.Text = creds[0];
+                lblEmailAddress.Text = userData[0];
             }
-            return;
         }
         private void button_MouseHover(object sender, EventArgs e)
         {
@@ -105,7 +99,6 @@ namespace MovieRenamer
             {
                 pic.BorderStyle = BorderStyle.Fixed3D;
             }
-            return;
         }
         private void button_MouseLeave(object sender, EventArgs e)
         {
@@ -113,7 +106,6 @@ namespace MovieRenamer
             {
                 pic.BorderStyle = BorderStyle.None;
             }
-            return;
         }
         private void Attach_Work()
         {
@@ -137,26 +129,21 @@ namespace MovieRenamer
             {
                 attachmentIncluded = false;
             }
-
-            return;
         }
         private void lblAttachedFile_Click(object sender, EventArgs e)
         {
             Attach_Work();
             btnSubmit.Focus();
-            return;
         }
         private void Cancel_Work()
         {
             Clear_Form();
             Display_Msg("Form has been cleared.");
             tbDescription.Focus();
-            return;
         }
         private void btnCancel_Click(object sender, EventArgs e)
         {
             Cancel_Work();
-            return;
         }
         private void Submit_Work()
         {
@@ -179,8 +166,6 @@ namespace MovieRenamer
             Display_Msg("Report was submitted to Support successfully.");
             btnSubmit.Enabled = true;
             btnCancel.Enabled = true;
-
-            return;
         }
         private void Send_Email()
         {
@@ -209,12 +194,10 @@ namespace MovieRenamer
             {
                 Utilities.Send_Mail(subject, false, msgBody, null);
             }
-            return;
         }
         private void btnSubmit_Click(object sender, EventArgs e)
         {
             Submit_Work();
-            return;
         }
         private void Display_Msg(string msg, string colour = null)
         {
@@ -228,7 +211,6 @@ namespace MovieRenamer
             }
             lblStatus.ForeColor = System.Drawing.Color.White;
             lblStatus.Text = msg;
-            return;
         }
         private void Clear_Form()
         {
@@ -236,7 +218,6 @@ namespace MovieRenamer
             lblAttachedFile.Text = string.Empty;
             attachmentPath = "";
             attachmentIncluded = false;
-            return;
         }
     }
 }

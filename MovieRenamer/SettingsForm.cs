@@ -421,9 +421,9 @@ namespace MovieRenamer
             ddlExtensions.SelectedItem = _settingsManager.Settings.FileExtensions;
             tbDefaultMovieFolder.Text = _settingsManager.Settings.TargetFolder;
             tbDefaultTVFolder.Text = _settingsManager.Settings.TargetTVFolder;
-            cbDeleteFolder.Checked = (bool)_settingsManager.Settings.DeleteFolderFlag;
+            cbDeleteFolder.Checked = _settingsManager.Settings.DeleteFolderFlag;
             ddlDebugLevel.SelectedItem = _settingsManager.Settings.DebugLevel;
-            cbNotifications.Checked = (bool)_settingsManager.Settings.EnableNotifications;
+            cbNotifications.Checked = _settingsManager.Settings.EnableNotifications;
             ddlTargetMovieFormat.SelectedItem = _settingsManager.Settings.MovieFormat;
             ddlTargetTvFormat.SelectedItem = _settingsManager.Settings.TVFormat;
         }

@@ -54,7 +54,7 @@ namespace MovieRenamer
         public static bool win11 = false;
         public static string targetMovieFormat = null!;
         public static string targetTvFormat = null!;
-        public static int id = 0;
+        public static int notificationId = 0;
         public static bool enableNotifications;
         public static bool _searchCompleted;
         public static bool _renameInProgress;
@@ -452,16 +452,16 @@ namespace MovieRenamer
                 {
                     LogThis.Debug("Process " + id + " was not terminated. " + ex.Message);
                 }
-            };
+            }
             PIDs.Clear();
         }
         public static void Send_Notification(string header, string fileName, string folder)
         {
             Microsoft.Toolkit.Uwp.Notifications.ToastContentBuilder builder = new();
-            id += 100;
+            notificationId += 100;
 
             builder.AddArgument("action", "viewConversation");
-            builder.AddArgument("conversationId", id);
+            builder.AddArgument("conversationId", notificationId);
 
             builder.AddText(header, hintStyle: Microsoft.Toolkit.Uwp.Notifications.AdaptiveTextStyle.Title);
             builder.AddText(Path.GetFileName(fileName), hintStyle: Microsoft.Toolkit.Uwp.Notifications.AdaptiveTextStyle.Body);
@@ -469,13 +469,13 @@ namespace MovieRenamer
 
             builder.Show();
         }
-        public static string FileName_FromOldPath(string oldPath)
+        public static string FileName_FromPath(string path)
         {
-            return Path.GetFileName(oldPath)!;
+            return Path.GetFileName(path)!;
         }
-        public static string Dir_FromOldPath(string oldPath)
+        public static string Dir_FromPath(string path)
         {
-            return Path.GetDirectoryName(oldPath)!;
+            return Path.GetDirectoryName(path)!;
         }
         public static bool IsDebugMode()
         {
