@@ -33,9 +33,10 @@ namespace MovieRenamer
             ChildFormSizing.SizeChildForm(this, ChildFormSizing.ChildFormType.About);
 
             // Log the final sizing results (optional but useful for troubleshooting)
+            using Graphics graphics = this.CreateGraphics();
             LogThis.Debug($"FORM AFTER SIZING: {this.GetType().Name}, " +
                 $"ClientSize={this.ClientSize.Width}x{this.ClientSize.Height}, " +
-                $"DPI={this.CreateGraphics().DpiX}, Scale={this.CreateGraphics().DpiX / 96.0:F2}");
+                $"DPI={graphics.DpiX}, Scale={graphics.DpiX / 96.0:F2}");
         }
 
         // Events...
@@ -81,9 +82,10 @@ namespace MovieRenamer
                     lblLicenseKey.Text = license[0] + "  (License is expired)";
             }
 
+            using Graphics graphics = this.CreateGraphics();
             LogThis.Debug($"FORM: {this.GetType().Name}, " +
                 $"ClientSize={this.ClientSize.Width}x{this.ClientSize.Height}, " +
-                $"DPI={this.CreateGraphics().DpiX}, Scale={this.CreateGraphics().DpiX / 96.0:F2}");
+                $"DPI={graphics.DpiX}, Scale={graphics.DpiX / 96.0:F2}");
         }
 
         // Mono cannot open a URL through the shell on Linux: there the desktop's URL opener, xdg-open, gets it.

@@ -23,10 +23,12 @@ namespace MovieRenamer
         // After the first frame is drawn, adjust the size of the form if it had to be resized to fit or in case the DPI has changed
         protected override void OnShown(EventArgs e)
         {
+            base.OnShown(e);
             ChildFormSizing.SizeChildForm(this, ChildFormSizing.ChildFormType.CleanupRules);
+            using Graphics graphics = CreateGraphics();
             LogThis.Debug($"FORM AFTER SIZING: {GetType().Name}, " +
                   $"ClientSize={ClientSize.Width}x{ClientSize.Height}, " +
-                  $"DPI={CreateGraphics().DpiX}, Scale={CreateGraphics().DpiX / 96.0:F2}");
+                  $"DPI={graphics.DpiX}, Scale={graphics.DpiX / 96.0:F2}");
         }
 
         private void CleanupRulesForm_Load(object sender, EventArgs e)
@@ -44,9 +46,10 @@ namespace MovieRenamer
                 LogThis.Error($"Error setting window color: {ex.Message}");
             }
             Load_Rules();
+            using Graphics graphics = CreateGraphics();
             LogThis.Debug($"FORM: {GetType().Name}, " +
                   $"ClientSize={ClientSize.Width}x{ClientSize.Height}, " +
-                  $"DPI={CreateGraphics().DpiX}, Scale={CreateGraphics().DpiX / 96.0:F2}");
+                  $"DPI={graphics.DpiX}, Scale={graphics.DpiX / 96.0:F2}");
             Display_Msg("Ready");
         }
 

@@ -39,11 +39,13 @@ namespace MovieRenamer
         }
         protected override void OnShown(EventArgs e)
         {
+            base.OnShown(e);
             ChildFormSizing.SizeChildForm(this, ChildFormSizing.ChildFormType.ReportIssue);
 
+            using Graphics graphics = CreateGraphics();
             LogThis.Debug($"FORM AFTER SIZING: {GetType().Name}, " +
                       $"ClientSize={ClientSize.Width}x{ClientSize.Height}, " +
-                      $"DPI={CreateGraphics().DpiX}, Scale={CreateGraphics().DpiX / 96.0:F2}");
+                      $"DPI={graphics.DpiX}, Scale={graphics.DpiX / 96.0:F2}");
         }
 
         private void ReportIssueForm_Load(object sender, EventArgs e)
@@ -61,9 +63,10 @@ namespace MovieRenamer
             rbBug.Checked = true;
             tbDescription.Focus();
 
+            using Graphics graphics = CreateGraphics();
             LogThis.Debug($"FORM: {GetType().Name}, " +
                       $"ClientSize={ClientSize.Width}x{ClientSize.Height}, " +
-                      $"DPI={CreateGraphics().DpiX}, Scale={CreateGraphics().DpiX / 96.0:F2}");
+                      $"DPI={graphics.DpiX}, Scale={graphics.DpiX / 96.0:F2}");
 
             Display_Msg("Ready");
         }
@@ -112,7 +115,7 @@ namespace MovieRenamer
             attachmentPath = "";
             lblAttachedFile.Text = string.Empty;
 
-            OpenFileDialog open = new OpenFileDialog
+            using OpenFileDialog open = new OpenFileDialog
             {
                 Title = "Select an attachment",
             };

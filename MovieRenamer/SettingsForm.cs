@@ -44,12 +44,14 @@ namespace MovieRenamer
 
         protected override void OnShown(EventArgs e)
         {
+            base.OnShown(e);
             ChildFormSizing.SizeChildForm(this, ChildFormSizing.ChildFormType.Settings);
+            using Graphics graphics = CreateGraphics();
             LogThis.Debug($"FORM AFTER SIZING: {GetType().Name}, " +
 
                           $"ClientSize={ClientSize.Width}x{ClientSize.Height}, " +
 
-                          $"DPI={CreateGraphics().DpiX}, Scale={CreateGraphics().DpiX / 96.0:F2}");
+                          $"DPI={graphics.DpiX}, Scale={graphics.DpiX / 96.0:F2}");
         }
 
         private void SettingsForm_Load(object sender, EventArgs e)
@@ -84,11 +86,12 @@ namespace MovieRenamer
             }
 
             Load_Settings();
+            using Graphics graphics = CreateGraphics();
             LogThis.Debug($"FORM: {GetType().Name}, " +
                          
                           $"ClientSize={ClientSize.Width}x{ClientSize.Height}, " +
                          
-                          $"DPI={CreateGraphics().DpiX}, Scale={CreateGraphics().DpiX / 96.0:F2}");
+                          $"DPI={graphics.DpiX}, Scale={graphics.DpiX / 96.0:F2}");
             Display_Msg("Ready");
 
         }
@@ -122,7 +125,7 @@ namespace MovieRenamer
             FBD.Description = "Select the Source folder";
             if (tbSourceFolder.Text != "")
             {
-                FBD.SelectedPath = Path.GetDirectoryName(tbSourceFolder.Text);
+                FBD.SelectedPath = tbSourceFolder.Text;
             }
 
             if (FBD.ShowDialog(this) == DialogResult.OK)
@@ -141,7 +144,7 @@ namespace MovieRenamer
             FBD.Description = "Select the Default Movie folder";
             if (tbDefaultMovieFolder.Text != "")
             {
-                FBD.SelectedPath = Path.GetDirectoryName(tbDefaultMovieFolder.Text);
+                FBD.SelectedPath = tbDefaultMovieFolder.Text;
             }
 
             if (FBD.ShowDialog(this) == DialogResult.OK)
@@ -160,7 +163,7 @@ namespace MovieRenamer
             FBD.Description = "Select the Default TV folder";
             if (tbDefaultTVFolder.Text != "")
             {
-                FBD.SelectedPath = Path.GetDirectoryName(tbDefaultTVFolder.Text);
+                FBD.SelectedPath = tbDefaultTVFolder.Text;
             }
 
             if (FBD.ShowDialog(this) == DialogResult.OK)
@@ -388,7 +391,7 @@ namespace MovieRenamer
             else
             {
                 for (int i = 1;
-                     i <= Environment.ProcessorCount - 1;
+                     i <= Math.Max(1, Environment.ProcessorCount - 1);
                      i++)
                 {
                     ddlBatchSize.Items.Add(i.ToString());
@@ -417,7 +420,7 @@ namespace MovieRenamer
             _settingsManager.Save();
 
             // Settings
-            ddlBatchSize.SelectedItem = _settingsManager.Settings.BatchSize.ToString();
+            ddlBatchSize.SelectedItem = Math.Min(_settingsManager.Settings.BatchSize, ddlBatchSize.Items.Count).ToString();
             ddlExtensions.SelectedItem = _settingsManager.Settings.FileExtensions;
             tbDefaultMovieFolder.Text = _settingsManager.Settings.TargetFolder;
             tbDefaultTVFolder.Text = _settingsManager.Settings.TargetTVFolder;

@@ -432,7 +432,7 @@ namespace MovieRenamer
             {
                 try
                 {
-                    Process childProc = Process.GetProcessById(id);
+                    using Process childProc = Process.GetProcessById(id);
                     childProc.Kill();
                     LogThis.Info("Process with PID " + id + " has been terminated.");
                 }

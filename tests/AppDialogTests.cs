@@ -86,6 +86,15 @@ namespace MovieRenamer.Tests
             m.Invoke(o, m.GetParameters().Length == 0 ? null : new object[] { null, EventArgs.Empty });
         }
 
+        // Shows the form and waits for its Shown event, which reaches subscribers only through the form's OnShown.
+        protected static void ShowUntilShown(Form form)
+        {
+            bool shown = false;
+            form.Shown += (_, _) => shown = true;
+            form.Show();
+            Until(() => shown);
+        }
+
         // Runs the messages (workers' completions and awaits come back through them) until done.
         internal static void Until(Func<bool> done, int seconds = 30)
         {
@@ -129,11 +138,19 @@ namespace MovieRenamer.Tests
         {
             SettingsManager manager = WriteSettings("<DebugLevel>Info</DebugLevel><BatchSize>4</BatchSize>");
             using var form = new SettingsForm(manager);
-            form.Show();
+            ShowUntilShown(form);
             TextBox source = Field<TextBox>(form, "tbSourceFolder"), tv = Field<TextBox>(form, "tbDefaultTVFolder");
             Assert.Equal(Root + "/src", source.Text);
             Assert.Equal(Root + "/tv", tv.Text);
             Assert.Equal("1", Field<ComboBox>(form, "ddlBatchSize").SelectedItem); // the trial's batch size
+
+            // Browsing opens at the source folder itself: OK keeps it.
+            using var ok = new System.Windows.Forms.Timer { Interval = 300, Enabled = true };
+            ok.Tick += (_, _) => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Browse For Folder")?
+                .Controls.OfType<Button>().FirstOrDefault(b => b.Text == "OK")?.PerformClick();
+            Call(form, "BtnBrowseSourceFolder_Click");
+            ok.Stop();
+            Assert.Equal(Root + "/src", source.Text);
 
             foreach (string bad in new[] { "", Root + "/movies" })
             {
@@ -157,7 +174,7 @@ namespace MovieRenamer.Tests
         public void CleanupRules_ShowsDefaults_AddsEditsDeletesReloadsAndSaves()
         {
             using var form = new CleanupRulesForm();
-            form.Show();
+            ShowUntilShown(form);
             ListBox rules = Field<ListBox>(form, "lstRules");
             TextBox rule = Field<TextBox>(form, "tbRule");
             Assert.Equal("1080p", rules.Items[0]);
@@ -226,7 +243,7 @@ namespace MovieRenamer.Tests
         {
             string[] before = Directory.GetFiles(MailDir);
             using var form = new ReportIssue();
-            form.Show();
+            ShowUntilShown(form);
             Assert.Equal("Trial User", Field<Label>(form, "lblFullName").Text);
             Call(form, "btnSubmit_Click");
             Assert.Equal("Fill in Description before submitting.", Status(form));
