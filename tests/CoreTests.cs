@@ -131,6 +131,13 @@ namespace MovieRenamer.Tests
             Assert.True(new SettingsManager(path).LoadAndMigrate(out bool migrated));
             Assert.True(migrated);
             Assert.NotNull(XDocument.Load(path).Root.Element("ScanIntervalMinutes"));
+
+            // An old file with an empty folder is not rewritten, so it is not reported as migrated.
+            doc.Root.Element("TargetTVFolder").Value = "";
+            doc.Save(path);
+            Assert.True(new SettingsManager(path).LoadAndMigrate(out migrated));
+            Assert.False(migrated);
+            Assert.Null(XDocument.Load(path).Root.Element("ScanIntervalMinutes"));
         }
 
         [Fact]

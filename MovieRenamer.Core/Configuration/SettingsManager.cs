@@ -60,8 +60,7 @@ namespace MovieRenamer.Core.Configuration
                 if (missingScanInterval)
                 {
                     // The settings mutex is already held here.
-                    SaveCore();
-                    migrated = true;
+                    migrated = SaveCore();
                 }
                 return true;
             }
@@ -119,13 +118,13 @@ namespace MovieRenamer.Core.Configuration
             }
         }
 
-        // The caller must hold the settings mutex.
-        private void SaveCore()
+        // The caller must hold the settings mutex. Returns false when a folder is empty and nothing is written.
+        private bool SaveCore()
         {
             if (string.IsNullOrWhiteSpace(Settings.SourceFolder)
                 || string.IsNullOrWhiteSpace(Settings.TargetFolder)
                 || string.IsNullOrWhiteSpace(Settings.TargetTVFolder))
-                return;
+                return false;
 
             var serializer = new XmlSerializer(typeof(AppSettings));
             string tempPath = _settingsPath + ".tmp";
@@ -144,6 +143,7 @@ namespace MovieRenamer.Core.Configuration
             {
                 File.Move(tempPath, _settingsPath);
             }
+            return true;
         }
 
         // An abandoned mutex is handed to this thread, so it counts as acquired;

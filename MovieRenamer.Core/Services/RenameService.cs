@@ -328,7 +328,7 @@ namespace MovieRenamer.Core.Services
                 LogThis.Warn(
                     $"Wikidata JSON error for '{movieTitle}': {ex.Message}");
             }
-            catch (OperationCanceledException)
+            catch (OperationCanceledException) when (cancellationToken.IsCancellationRequested)
             {
                 throw;
             }
@@ -740,7 +740,7 @@ namespace MovieRenamer.Core.Services
 
                 return null;
             }
-            catch (OperationCanceledException)
+            catch (OperationCanceledException) when (cancellationToken.IsCancellationRequested)
             {
                 throw;
             }
