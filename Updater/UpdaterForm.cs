@@ -519,9 +519,13 @@ namespace Updater
 
                 return false;
             }
-            catch
+            catch (IOException) when (File.Exists(filePath))
             {
                 return true;
+            }
+            catch
+            {
+                return false;
             }
         }
 

@@ -70,6 +70,18 @@ namespace MovieRenamer.Tests
         }
 
         [Fact]
+        public void UpdateApp_ExeMissingFromInstall_InstallsItInsteadOfWaitingForItsUnlock()
+        {
+            var app = Directory.CreateDirectory(Path.Combine(_tmp, "DemoApp")).FullName;
+            var exe = Compile("DemoApp.exe");
+            Publish(Https, Listed("DemoApp.exe"));
+
+            Assert.Equal(0, Run("update " + app));
+
+            Assert.Equal(File.ReadAllBytes(exe), File.ReadAllBytes(Path.Combine(app, "DemoApp.exe")));
+        }
+
+        [Fact]
         public void UpdateMovieRenamer_CopiesStagedFilesOverInstall_StartsServiceTrayAndApp()
         {
             var app = Directory.CreateDirectory(Path.Combine(_tmp, "MovieRenamer")).FullName;
