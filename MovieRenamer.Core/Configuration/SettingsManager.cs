@@ -118,7 +118,8 @@ namespace MovieRenamer.Core.Configuration
             }
         }
 
-        // The caller must hold the settings mutex. Returns false when a folder is empty and nothing is written.
+        // The caller must hold the settings mutex.
+        // Returns false when a folder is empty and nothing is written.
         private bool SaveCore()
         {
             if (string.IsNullOrWhiteSpace(Settings.SourceFolder)
